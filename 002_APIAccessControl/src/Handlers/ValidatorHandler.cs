@@ -1,0 +1,62 @@
+using API_Access_Control.Models.Requests;
+using API_Access_Control.Models.Responses;
+using API_Access_Control.Models.Responses.Errors;
+using API_Access_Control.Services;
+using Microsoft.IdentityModel.Tokens;
+using System.IdentityModel.Tokens.Jwt;
+using System.Text;
+
+namespace API_Access_Control.Handlers;
+
+public class ValidatorHandler {
+	public static object HandleRequest(JWTValidationRequest request, ApiService apiService) {
+		int apiId = request.ApiId;
+		string apiSecret = request.ApiSecret;
+		if (!apiService.Exists(apiId, apiSecret)) {
+			var jsonMsg = new BadRequest {
+				Message = "Invalid request body",
+				Details = "apiId and apiSecret combination invalid, not found or malformed"
+			};
+			return Results.BadRequest(jsonMsg);
+		}
+
+		var jwt = request.Token;
+		var secretKey = GetSecretKey();
+		var result = ValidateJWT(jwt, secretKey);
+
+		return result;
+	}
+
+	private static object ValidateJWT(string token, string secretKey) {
+		var handler = new JwtSecurityTokenHandler();
+		var validationParameters = new TokenValidationParameters {
+			ValidateIssuerSigningKey = true,
+			IssuerSigningKey = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(secretKey)),
+			ValidateIssuer = false,
+			ValidateAudience = false,
+			ValidateLifetime = true,
+			ClockSkew = TimeSpan.Zero
+		};
+
+		try {
+			SecurityToken validatedToken;
+			handler.ValidateToken(token, validationParameters, out validatedToken);
+			var jsonMsg = new JWTValidationResponse {
+				Validity = true
+			};
+
+			return jsonMsg;
+		} catch {
+			var jsonMsg = new JWTValidationResponse {
+				Validity = false
+			};
+
+			return jsonMsg;
+		}
+	}
+
+	private static string GetSecretKey() {
+		return "PLACEHOLDER_JWT_SIGNING_KEY_0000000000";
+	}
+
+}
