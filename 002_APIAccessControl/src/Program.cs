@@ -13,8 +13,12 @@ internal class Program {
         builder.Services.AddEndpointsApiExplorer();
         builder.Services.AddSwaggerGen();
 
-        builder.Services.AddDbContext<CloudJwtContext>(options =>
-            options.UseSqlServer(builder.Configuration.GetConnectionString("CLOUD_JWT_Connection")),
+        builder.Services.AddDbContext<CloudJwtContext>(options => {
+            var connectionString = builder.Configuration.GetConnectionString("CLOUD_JWT_Connection");
+            if (!string.IsNullOrEmpty(connectionString)) {
+                options.UseSqlServer(connectionString);
+            }
+        },
             contextLifetime: ServiceLifetime.Scoped, optionsLifetime: ServiceLifetime.Scoped);
 
 		builder.Services.AddTransient<ConsommateurService>();
@@ -33,6 +37,7 @@ internal class Program {
 		app.UseMiddleware<LoggingMiddleware>();
 
 		app.MapEndpoints();
+		app.MapJwtEndpoints();
 
 		app.Run();
 	}

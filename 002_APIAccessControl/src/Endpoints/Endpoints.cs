@@ -7,12 +7,12 @@ using System.Text.Json.Serialization;
 
 namespace API_Access_Control.Endpoints;
 
-public static class Endpoints {
+public static partial class Endpoints {
 	private static readonly JsonSerializerOptions _jsonSerializerOptions = new JsonSerializerOptions {
 		NumberHandling = JsonNumberHandling.Strict
 	};
 
-	public static void MapEndpoints(this WebApplication app) {
+	public static void MapJwtEndpoints(this WebApplication app) {
 		app.MapPost("/jwt/generator", async (HttpContext context, ConsommateurService consommateurService) => {
 			var request = await DeserializeRequest<JWTGenerationRequest>(context);
 			if (request == null) {

@@ -10,6 +10,9 @@ using API_Access_Control.Models.Responses;
 namespace API_Access_Control.Handlers;
 
 public class GeneratorHandler {
+    /// <summary>
+    /// Handles the logic of a JWT generation request.
+    /// </summary>
     public static object HandleRequest(JWTGenerationRequest request, ConsommateurService consommateurService) {
         int callerId = request.CallerId;
         string callerSecret = request.CallerSecret;

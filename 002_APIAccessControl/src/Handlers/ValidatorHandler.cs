@@ -9,6 +9,9 @@ using System.Text;
 namespace API_Access_Control.Handlers;
 
 public class ValidatorHandler {
+	/// <summary>
+	/// Handles the logic of a JWT validation request.
+	/// </summary>
 	public static object HandleRequest(JWTValidationRequest request, ApiService apiService) {
 		int apiId = request.ApiId;
 		string apiSecret = request.ApiSecret;

@@ -21,8 +21,10 @@ public static partial class Endpoints
 
                 var requestBody = await ReadRequestBodyAsync<JWTGenerationRequest>(context);
 
-                return Results.Json(
-                    GeneratorHandler.HandleRequest(requestBody, consommateurService),
+                var result = GeneratorHandler.HandleRequest(requestBody, consommateurService);
+
+                return result as IResult ?? Results.Json(
+                    result,
                     JsonSerializerOptions.Web,
                     statusCode: StatusCodes.Status200OK
                 );
@@ -52,8 +54,10 @@ public static partial class Endpoints
 
                 var requestBody = await ReadRequestBodyAsync<JWTValidationRequest>(context);
                 
-                return Results.Json(
-                    ValidatorHandler.HandleRequest(requestBody, apiService) ,
+                var result = ValidatorHandler.HandleRequest(requestBody, apiService);
+
+                return result as IResult ?? Results.Json(
+                    result,
                     JsonSerializerOptions.Web,
                     statusCode: StatusCodes.Status200OK
                 );

@@ -4,28 +4,12 @@ using Microsoft.Extensions.Configuration;
 
 namespace API_Access_Control.Models.Entities;
 
-public class CloudJwtContext : DbContext {
+public partial class CloudJwtContext : DbContext {
     public CloudJwtContext() { }
 
     public CloudJwtContext(DbContextOptions<CloudJwtContext> options) : base(options) { }
 
-    public virtual DbSet<Api> Apis { get; set; }
-
-    public virtual DbSet<Consommateur> Consommateurs { get; set; }
-
-    public virtual DbSet<Jeton> Jetons { get; set; }
-
-    protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder) {
-        if (!optionsBuilder.IsConfigured) {
-            var builder = new ConfigurationBuilder();
-            builder.AddUserSecrets<Program>();
-            var config = builder.Build();
-
-            optionsBuilder.UseSqlServer(config["CLOUD_JWT_Connection"]);
-        }
-    }
-
-    protected override void OnModelCreating(ModelBuilder modelBuilder) {
+    private void OnModelCreatingSqlServer(ModelBuilder modelBuilder) {
         modelBuilder.Entity<Api>(entity => {
             entity.HasKey(e => e.ApiPk);
 

@@ -14,6 +14,11 @@ public partial class CloudJwtContext : DbContext
 
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
     {
+        if (optionsBuilder.IsConfigured)
+        {
+            return;
+        }
+
         var builder = new NpgsqlConnectionStringBuilder
     {
         Host     = "localhost",
@@ -27,6 +32,12 @@ public partial class CloudJwtContext : DbContext
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
+        if (Database.IsSqlServer())
+        {
+            OnModelCreatingSqlServer(modelBuilder);
+            return;
+        }
+
         modelBuilder.Entity<Api>(entity =>
         {
             entity.HasKey(e => e.ApiPk).HasName("api_pkey");
