@@ -17,6 +17,7 @@ public class JobsTests : IDisposable
 {
     private const int CallerId = 9001;
     private const int ApiId = 9002;
+    private const int UnlinkedApiId = 9003;
 
     private readonly WebApplicationFactory<Program> _factory = new();
 
@@ -24,8 +25,9 @@ public class JobsTests : IDisposable
     {
         using var context = new CloudJwtContext();
         RemoveRows(context);
-        context.Consommateurs.Add(new Consommateur { ConsommateurPk = CallerId, ClefSecrete = "caller-secret" });
-        context.Apis.Add(new Api { ApiPk = ApiId, ClefSecrete = "api-secret" });
+        var api = new Api { ApiPk = ApiId, ClefSecrete = "api-secret" };
+        context.Consommateurs.Add(new Consommateur { ConsommateurPk = CallerId, ClefSecrete = "caller-secret", CaPkApiFks = { api } });
+        context.Apis.Add(new Api { ApiPk = UnlinkedApiId, ClefSecrete = "api-secret" });
         context.SaveChanges();
     }
 
@@ -38,8 +40,9 @@ public class JobsTests : IDisposable
 
     private static void RemoveRows(CloudJwtContext context)
     {
+        context.Set<Dictionary<string, object>>("CaConsommateurApi").Where(link => EF.Property<int>(link, "CaPkConsommateurFk") == CallerId).ExecuteDelete();
         context.Consommateurs.Where(c => c.ConsommateurPk == CallerId).ExecuteDelete();
-        context.Apis.Where(a => a.ApiPk == ApiId).ExecuteDelete();
+        context.Apis.Where(a => a.ApiPk == ApiId || a.ApiPk == UnlinkedApiId).ExecuteDelete();
     }
 
     private static async Task<JsonElement> PostAsync(HttpClient client, string route, object body, HttpStatusCode expected)
@@ -64,9 +67,9 @@ public class JobsTests : IDisposable
 
         var signature = token.LastIndexOf('.') + 1;
         var altered = token[..signature] + (token[signature] == 'A' ? 'B' : 'A') + token[(signature + 1)..];
-        foreach (var (candidate, validity) in new[] { (token, true), (altered, false) })
+        foreach (var (apiId, candidate, validity) in new[] { (ApiId, token, true), (ApiId, altered, false), (UnlinkedApiId, token, false) })
         {
-            var validated = await PostAsync(client, validatorRoute, new { apiId = ApiId, apiSecret = "api-secret", token = candidate }, HttpStatusCode.OK);
+            var validated = await PostAsync(client, validatorRoute, new { apiId, apiSecret = "api-secret", token = candidate }, HttpStatusCode.OK);
             Assert.Equal(validity, validated.GetProperty("validity").GetBoolean());
         }
     }
@@ -89,7 +92,7 @@ public class JobsTests : IDisposable
     }
 
     [Fact]
-    public async Task LoggingMiddlewareRedactsAuthorizationAndLogsStatusCode()
+    public async Task LoggingMiddlewareRedactsAuthorizationAndPassesErrorsOn()
     {
         using var factory = _factory.WithWebHostBuilder(builder => builder.ConfigureServices(services => services.AddFakeLogging()));
         var client = factory.CreateClient();
@@ -104,6 +107,10 @@ public class JobsTests : IDisposable
         Assert.Contains(messages, message => message.Contains("\"Authorization\":\"[redacted]\""));
         Assert.Contains(messages, message => message.Contains("\"statusCode\":200"));
         Assert.DoesNotContain(messages, message => message.Contains("header-value-never-logged"));
+
+        using var databaseDown = factory.WithWebHostBuilder(builder => builder.UseSetting("ConnectionStrings:CLOUD_JWT_Connection", "Server=localhost,1;Connect Timeout=1"));
+        var failed = await databaseDown.CreateClient().PostAsJsonAsync("/jwt/generator", new { callerId = CallerId, callerSecret = "caller-secret" });
+        Assert.Equal(HttpStatusCode.InternalServerError, failed.StatusCode);
     }
 
     [Fact]

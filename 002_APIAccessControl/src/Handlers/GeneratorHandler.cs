@@ -26,17 +26,17 @@ public class GeneratorHandler {
         }
 
         var secretKey = GetSecretKey();
-        var result = GenerateJWT(secretKey);
+        var result = GenerateJWT(secretKey, callerId);
 
         return result;
     }
 
-    private static object GenerateJWT(string secretKey) {
+    private static object GenerateJWT(string secretKey, int callerId) {
         DateTime nowPlusOneHour = DateTime.UtcNow.AddHours(1);
 
         var tokenHandler = new JwtSecurityTokenHandler();
         var tokenDescriptor = new SecurityTokenDescriptor {
-            Subject = new ClaimsIdentity(new[] { new Claim("username", "john_doe") }),
+            Subject = new ClaimsIdentity(new[] { new Claim("username", "john_doe"), new Claim("callerId", callerId.ToString()) }),
             Expires = nowPlusOneHour,
             SigningCredentials = new SigningCredentials(new SymmetricSecurityKey(Encoding.UTF8.GetBytes(secretKey)), SecurityAlgorithms.HmacSha256Signature)
         };

@@ -25,12 +25,12 @@ public class ValidatorHandler {
 
 		var jwt = request.Token;
 		var secretKey = GetSecretKey();
-		var result = ValidateJWT(jwt, secretKey);
+		var result = ValidateJWT(jwt, secretKey, apiId, apiService);
 
 		return result;
 	}
 
-	private static object ValidateJWT(string token, string secretKey) {
+	private static object ValidateJWT(string token, string secretKey, int apiId, ApiService apiService) {
 		var handler = new JwtSecurityTokenHandler();
 		var validationParameters = new TokenValidationParameters {
 			ValidateIssuerSigningKey = true,
@@ -43,9 +43,10 @@ public class ValidatorHandler {
 
 		try {
 			SecurityToken validatedToken;
-			handler.ValidateToken(token, validationParameters, out validatedToken);
+			var principal = handler.ValidateToken(token, validationParameters, out validatedToken);
+			var callerId = int.Parse(principal.FindFirst("callerId")!.Value);
 			var jsonMsg = new JWTValidationResponse {
-				Validity = true
+				Validity = apiService.IsLinked(apiId, callerId)
 			};
 
 			return jsonMsg;

@@ -42,6 +42,7 @@ public class LoggingMiddleware {
 				timestamp = DateTime.UtcNow
 			};
 			_logger.LogError(JsonSerializer.Serialize(errorLog));
+			throw;
 		} finally {
             var response = context.Response;
             var responseLog = new {

@@ -14,4 +14,8 @@ public class ApiService {
 		var api = _context.Apis.Any(a => a.ApiPk.Equals(apiId) && a.ClefSecrete.Equals(apiSecret));
 		return api;
 	}
+
+	public bool IsLinked(int apiId, int callerId) {
+		return _context.Apis.Any(a => a.ApiPk.Equals(apiId) && a.CaPkConsommateurFks.Any(c => c.ConsommateurPk.Equals(callerId)));
+	}
 }
