@@ -6,14 +6,10 @@ public static partial class Endpoints
 {
     private static async Task<T> ReadRequestBodyAsync<T>(HttpContext context) where T : class
     {
-        T? request = null;
-
         using var reader = new StreamReader(context.Request.Body);
         context.Request.Body.Position = 0;
 
         var body = await reader.ReadToEndAsync();
-        request = JsonSerializer.Deserialize<T>(body, JsonSerializerOptions.Web);
-        
-        return request!;
+        return JsonSerializer.Deserialize<T>(body, JsonSerializerOptions.Web)!;
     }
 }

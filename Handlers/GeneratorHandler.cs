@@ -26,9 +26,7 @@ public class GeneratorHandler {
         }
 
         var secretKey = GetSecretKey();
-        var result = GenerateJWT(secretKey, callerId);
-
-        return result;
+        return GenerateJWT(secretKey, callerId);
     }
 
     private static object GenerateJWT(string secretKey, int callerId) {
@@ -43,11 +41,9 @@ public class GeneratorHandler {
 
         var token = tokenHandler.CreateToken(tokenDescriptor);
         var jwt = tokenHandler.WriteToken(token);
-		var jsonMsg = new JWTGenerationResponse {
-			AccessToken = jwt
-		};
-
-		return jsonMsg;
+        return new JWTGenerationResponse {
+            AccessToken = jwt
+        };
     }
 
     private static string GetSecretKey() {

@@ -25,9 +25,7 @@ public class ValidatorHandler {
 
 		var jwt = request.Token;
 		var secretKey = GetSecretKey();
-		var result = ValidateJWT(jwt, secretKey, apiId, apiService);
-
-		return result;
+		return ValidateJWT(jwt, secretKey, apiId, apiService);
 	}
 
 	private static object ValidateJWT(string token, string secretKey, int apiId, ApiService apiService) {
@@ -42,20 +40,15 @@ public class ValidatorHandler {
 		};
 
 		try {
-			SecurityToken validatedToken;
-			var principal = handler.ValidateToken(token, validationParameters, out validatedToken);
+			var principal = handler.ValidateToken(token, validationParameters, out _);
 			var callerId = int.Parse(principal.FindFirst("callerId")!.Value);
-			var jsonMsg = new JWTValidationResponse {
+			return new JWTValidationResponse {
 				Validity = apiService.IsLinked(apiId, callerId)
 			};
-
-			return jsonMsg;
 		} catch {
-			var jsonMsg = new JWTValidationResponse {
+			return new JWTValidationResponse {
 				Validity = false
 			};
-
-			return jsonMsg;
 		}
 	}
 

@@ -11,8 +11,7 @@ public class ApiService {
 	}
 
 	public bool Exists(int apiId, string apiSecret) {
-		var api = _context.Apis.Any(a => a.ApiPk.Equals(apiId) && a.ClefSecrete.Equals(apiSecret));
-		return api;
+		return _context.Apis.Any(a => a.ApiPk.Equals(apiId) && a.ClefSecrete.Equals(apiSecret));
 	}
 
 	public bool IsLinked(int apiId, int callerId) {

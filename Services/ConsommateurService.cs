@@ -11,7 +11,6 @@ public class ConsommateurService {
     }
 
     public bool Exists(int callerId, string callerSecret) {
-        var caller = _context.Consommateurs.Any(c => c.ConsommateurPk.Equals(callerId) && c.ClefSecrete.Equals(callerSecret));
-        return caller;
+        return _context.Consommateurs.Any(c => c.ConsommateurPk.Equals(callerId) && c.ClefSecrete.Equals(callerSecret));
     }
 }
